@@ -1,5 +1,6 @@
 using System.Collections;
 using System.IO;
+using Zallavio.RapidSpell.Wpf.Event;
 using Zallavio.RapidSpell.Wpf.FrameWorkSpecific;
 
 namespace Zallavio.RapidSpell.Wpf

@@ -9,6 +9,7 @@ using System.ComponentModel;
 using System.Threading;
 using Zallavio.RapidSpell;
 using Zallavio.RapidSpell.Wpf.Event;
+using Zallavio.RapidSpell.Wpf.Localization;
 using Zallavio.RapidSpell.Wpf.Options;
 using System.ComponentModel.Design;
 using Zallavio.RapidSpell.Wpf;

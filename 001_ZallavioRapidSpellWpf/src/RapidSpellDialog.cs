@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.IO;
-using Zallavio.RapidSpell.Collections;
 using Zallavio.RapidSpell;
 using System.ComponentModel;
 using System.Threading;
@@ -9,6 +8,7 @@ using Zallavio.RapidSpell.Wpf;
 using Zallavio.RapidSpell.Wpf.Options;
 using Zallavio.RapidSpell.Wpf.DialogViews;
 using Zallavio.RapidSpell.Wpf.Event;
+using Zallavio.RapidSpell.Wpf.Localization;
 using System.Windows.Media;
 using System.Windows;
 using System.Windows.Controls.Primitives;

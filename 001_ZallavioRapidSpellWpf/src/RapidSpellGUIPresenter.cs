@@ -6,6 +6,7 @@ using System.Threading;
 using Zallavio.RapidSpell.Wpf.FrameWorkSpecific;
 using Zallavio.RapidSpell.Wpf.Options;
 using Zallavio.RapidSpell.Wpf.Event;
+using Zallavio.RapidSpell.Wpf.Localization;
 using System.Windows;
 using Zallavio.RapidSpell.Wpf.DialogViews;
 

@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Media;
-using Zallavio.RapidSpell.KLicensing;
 
 namespace Zallavio.RapidSpell.Wpf
 {

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Windows.Controls;
 using System.Windows;
 using Zallavio.RapidSpell.Wpf.DialogViews;
+using Zallavio.RapidSpell.Wpf.Localization;
 using Zallavio.RapidSpell;
 using System.Threading;
 using System.Runtime.CompilerServices;

@@ -8,7 +8,7 @@ namespace Zallavio.RapidSpell.Wpf
 	/// Console harness whose checks report by printing to the console; a failed assertion prints a
 	/// message and does not stop the run.
 	/// </summary>
-	public class Test
+	public partial class Test
 	{							
 
 		/// <summary>

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Zallavio.RapidSpell.KLicensing;
 
 namespace Zallavio.RapidSpell.Wpf
 {

@@ -1,6 +1,5 @@
 using System.Windows.Controls.Primitives;
 using System.Windows.Controls;
-using Zallavio.RapidSpell.DocumentWalkerTypes;
 using System.Windows;
 using System.Windows.Media;
 using Zallavio.RapidSpell.Wpf.Options;

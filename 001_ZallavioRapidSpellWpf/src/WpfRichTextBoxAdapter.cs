@@ -4,8 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
-using Zallavio.RapidSpell.Adapter;
-using Zallavio.RapidSpell.Wpf.Adapter;
 using System.Text;
 using System.ComponentModel;
 using Zallavio.RapidSpell;

@@ -8,12 +8,8 @@ using System.Threading;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Documents;
-using Zallavio.RapidSpell.Wpf.SpellChecker;
 using System.ComponentModel;
 using System.Windows.Threading;
-using Zallavio.RapidSpell.Wpf.Common.DesignTime;
-using Zallavio.RapidSpell.Wpf.Common.Interfaces;
-using Zallavio.RapidSpell.Wpf.Common;
 
 namespace Zallavio.RapidSpell.Wpf
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using Zallavio.RapidSpell.Wpf.Options;
 using System.Windows.Controls;
-using Zallavio.RapidSpell.Options;
 
 namespace Zallavio.RapidSpell.Wpf.DialogViews
 {
@@ -276,7 +275,7 @@ namespace Zallavio.RapidSpell.Wpf.DialogViews
             alwaysSuggestCB.Visibility = showFindSuggestionsOption ? Visibility.Visible : Visibility.Hidden;
             // Window.ShowDialog returns a nullable bool. Only true maps to OK; false or null, such
             // as closing with the title bar, maps to Cancel.
-            return (this.ShowDialog() == true) ? Zallavio.RapidSpell.DialogResult.OK : Zallavio.RapidSpell.DialogResult.Cancel;
+            return (this.ShowDialog() == true) ? DialogViews.DialogResult.OK : DialogViews.DialogResult.Cancel;
         }
 
         #endregion

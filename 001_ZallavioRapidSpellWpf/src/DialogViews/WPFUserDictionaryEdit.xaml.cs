@@ -88,7 +88,7 @@ namespace Zallavio.RapidSpell.Wpf.DialogViews
         {
             this.userDictionaryContents = userDictionaryContents;
             listBox1.ItemsSource = userDictionaryContents;
-            return ShowDialog() == true ? Zallavio.RapidSpell.Wpf.DialogResult.OK : Zallavio.RapidSpell.Wpf.DialogResult.Cancel;
+            return ShowDialog() == true ? DialogViews.DialogResult.OK : DialogViews.DialogResult.Cancel;
         }
 
         #endregion

@@ -8,7 +8,7 @@ namespace Zallavio.RapidSpell.Wpf.Event
     /// </summary>
     public class FoundSpellingErrorEventArgs : System.EventArgs
     {
-        internal FoundSpellingErrorEventArgs(BadWord badWord,
+        public FoundSpellingErrorEventArgs(BadWord badWord,
             IAYTTextBox textComponent)
         {
             _BadWord = badWord; _TextComponent = textComponent;
@@ -19,7 +19,7 @@ namespace Zallavio.RapidSpell.Wpf.Event
         /// The BadWord containing the misspelling which has precipitated the
         /// FoundSpellingError event.
         /// </summary>
-        public BadWord BadWord { get { return _BadWord; } }
+        public BadWord BadWord { get { return _BadWord; } set { _BadWord = value; } }
 
         private IAYTTextBox _TextComponent;
         /// <summary>
@@ -27,6 +27,11 @@ namespace Zallavio.RapidSpell.Wpf.Event
         /// was initiated, if available.
         /// </summary>
         public IAYTTextBox TextComponent { get { return _TextComponent; } }
+
+        /// <summary>
+        /// The same text box as TextComponent.
+        /// </summary>
+        public IAYTTextBox TextBox { get { return _TextComponent; } }
 
         /// <summary>
         /// Left null, nothing is replaced; the agent applies it only after a word-ending key.

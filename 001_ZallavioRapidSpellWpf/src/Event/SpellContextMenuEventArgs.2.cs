@@ -7,20 +7,8 @@ namespace Zallavio.RapidSpell.Wpf.Event
     /// Contains the information about the context menu that is due to be displayed, delivered by the
     /// SpellContextMenuRequest event of RapidSpellAsYouType.
     /// </summary>
-    public class SpellContextMenuEventArgs : System.EventArgs
+    public partial class SpellContextMenuEventArgs : System.EventArgs
     {
-        private object[] menuItems;
-
-        /// <summary>
-        /// The menu items that comprise the context menu due for display. These are an
-        /// array of either UI MenuItem objects (if the using framework is Windows.Forms)
-        /// or of System.Windows.Controls.MenuItem objects (if the using framework is WPF).
-        /// </summary>
-        public object[] MenuItems
-        {
-            get { return menuItems; }
-        }
-
         /// <summary>
         /// 0 and -1 are defaults kept when the short constructor is used.
         /// </summary>

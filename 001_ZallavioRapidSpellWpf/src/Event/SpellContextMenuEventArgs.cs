@@ -9,7 +9,7 @@ namespace Zallavio.RapidSpell.Wpf.Event
     /// menu by editing that list in place. The three positions are character indices fixed at
     /// construction.
     /// </summary>
-    public class SpellContextMenuEventArgs : System.EventArgs
+    public partial class SpellContextMenuEventArgs : System.EventArgs
     {
         public SpellContextMenuEventArgs(IList menuItems, int charIndex, int rwordStart, int rwordEnd)
         {

@@ -27,40 +27,4 @@ namespace Zallavio.RapidSpell.Wpf.Event
             this.textBox = textBox;
         }
     }
-
-    /// <summary>
-    /// Replacement stays null unless a handler sets it. BadWord can also be replaced, but the
-    /// IAYTTextBox is read-only.
-    /// </summary>
-    public class FoundSpellingErrorEventArgs : System.EventArgs
-    {
-        private BadWord badWord;
-        private string replacement;
-        private IAYTTextBox textBox;
-
-        public string Replacement
-        {
-            get { return replacement; }
-            set { replacement = value; }
-        }
-
-        public BadWord BadWord
-        {
-            get { return badWord; }
-            set { badWord = value; }
-        }
-
-        public IAYTTextBox TextBox
-        {
-            get {
-                return textBox;
-            }
-        }
-
-        public FoundSpellingErrorEventArgs(BadWord theBadWord, IAYTTextBox textBox)
-        {
-            badWord = theBadWord;
-            this.textBox = textBox;
-        }
-    }
 }

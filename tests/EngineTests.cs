@@ -1,0 +1,153 @@
+using System.Collections;
+using System.IO;
+using System.IO.Compression;
+using System.Text;
+using Xunit;
+using Zallavio.RapidSpell;
+using Zallavio.RapidSpell.Wpf.FrameWorkSpecific;
+
+namespace SpellChecker.Tests
+{
+    public class EngineTests
+    {
+        private static ArrayList BadWords(RapidSpellChecker checker, string text)
+        {
+            ArrayList found = new ArrayList();
+            checker.Check(text);
+            BadWord bw;
+            while ((bw = checker.NextBadWord()) != null)
+                found.Add(bw.Word + "@" + bw.StartPosition + "-" + bw.EndPosition + ":" + bw.Reason);
+            return found;
+        }
+
+        [Fact]
+        public void CheckFindsExactlyTheMisspellings()
+        {
+            RapidSpellChecker checker = new RapidSpellChecker();
+            Assert.Equal(new[] { "recieve@6-13:0", "tomorow@25-32:0" },
+                BadWords(checker, "I can recieve the letter tomorow, can't I?").ToArray());
+            Assert.Empty(BadWords(checker, ""));
+        }
+
+        [Fact]
+        public void SuggestionsHoldTheIntendedWordByBothMethods()
+        {
+            RapidSpellChecker checker = new RapidSpellChecker();
+            Assert.Equal("necessary", checker.FindSuggestions("nesessary")[0]);
+            Assert.Contains("Receive", checker.FindSuggestions("Recieve").GetRange(0, 3).ToArray());
+            checker.SetSuggestionsMethod(RapidSpellChecker.PHONETIC_SUGGESTIONS);
+            Assert.Contains("necessary", checker.FindSuggestions("nesessary").GetRange(0, 3).ToArray());
+            checker.SetSuggestionsMethod(RapidSpellChecker.HASHING_SUGGESTIONS);
+            checker.SuggestSplitWords = true;
+            Assert.Equal("the cat", checker.FindSuggestions("thecat")[0]);
+        }
+
+        [Fact]
+        public void AddWordWritesTheUserDictionaryAndIgnoreAllLastsTheText()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                RapidSpellChecker checker = new RapidSpellChecker();
+                checker.SetUserDictionary(new UserDictionary(path));
+                checker.Check("Zorblax meets Quuxly and Quuxly.");
+                Assert.Equal("Zorblax", checker.NextBadWord().Word);
+                Assert.True(checker.AddWord("Zorblax"));
+                Assert.Contains("Zorblax", File.ReadAllLines(path));
+                Assert.True(checker.LookUp("Zorblax"));
+
+                Assert.Equal("Quuxly", checker.NextBadWord().Word);
+                RapidSpellChecker.State beforeIgnore = checker.GetUndoableStatePoint();
+                checker.IgnoreAll("Quuxly");
+                Assert.Null(checker.NextBadWord());
+
+                checker.RevertToUndoableStatePoint(beforeIgnore);
+                BadWord again = checker.NextBadWord();
+                Assert.Equal("Quuxly", again.Word);
+                Assert.Equal(14, again.StartPosition);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void ChangeBadWordReplacesTheWordAndMovesLaterOffsets()
+        {
+            RapidSpellChecker checker = new RapidSpellChecker();
+            checker.Check("A speling misstake here.");
+            Assert.Equal("speling", checker.NextBadWord().Word);
+            checker.ChangeBadWord("spelling");
+            Assert.Equal("A spelling misstake here.", checker.Text);
+            BadWord next = checker.NextBadWord();
+            Assert.Equal("misstake", next.Word);
+            Assert.Equal(11, next.StartPosition);
+            Assert.Throws<Zallavio.RapidSpell.Wpf.NoCurrentBadWordException>(() => { checker.NextBadWord(); checker.ChangeBadWord("x"); });
+        }
+
+        [Fact]
+        public void DuplicatesAndSentenceCapitalsHaveTheirReasons()
+        {
+            RapidSpellChecker checker = new RapidSpellChecker();
+            Assert.Equal(new[] { "the@11-14:" + BadWord.REASON_DUPLICATE, "then@20-24:" + BadWord.REASON_CAPITALIZATION },
+                BadWords(checker, "We saw the the cat. then it ran, the. The end.").ToArray());
+            checker.WarnDuplicates = false;
+            checker.IgnoreIncorrectSentenceCapitalization = true;
+            Assert.Empty(BadWords(checker, "We saw the the cat. then it ran."));
+        }
+
+        [Fact]
+        public void BoundariesFollowHyphensApostrophesAndTags()
+        {
+            SimpleTextBoundary b = new SimpleTextBoundary();
+            b.SetText("word-end. word");
+            Assert.Equal(8, b.Following(0));
+            Assert.False(b.IsBoundary(4));
+            b.SeparateHyphenWords = true;
+            Assert.Equal(4, b.Following(0));
+            Assert.Equal(5, b.Preceding(8));
+
+            b = new SimpleTextBoundary();
+            b.SetText("don't   couldn't 'quote'");
+            Assert.Equal(5, b.Following(0));
+            Assert.Equal(18, b.Following(16));
+            Assert.Equal(23, b.Following(18));
+            Assert.Throws<System.ArgumentOutOfRangeException>(() => b.Following(24));
+            b.LanguageParsing = SimpleTextBoundary.FRENCH;
+            Assert.Equal(3, b.Following(0));
+
+            AdvancedTextBoundary a = new AdvancedTextBoundary();
+            a.IgnoreXML = true;
+            a.SetText("one two <three> four <five>six seven");
+            Assert.Equal(16, a.Following(7));
+            Assert.Equal(27, a.Following(21));
+            a.SetText("hi Wald&eacute;nstr&ouml;m's i&nbsp;dfs");
+            Assert.Equal(28, a.Following(3));
+            Assert.Equal(36, a.Following(30));
+        }
+
+        [Fact]
+        public void DictFilePathReplacesTheBuiltInList()
+        {
+            string path = Path.GetTempFileName();
+            try
+            {
+                using (GZipStream zip = new GZipStream(File.Create(path), CompressionMode.Compress))
+                {
+                    byte[] words = Encoding.UTF8.GetBytes("blorf\nglimmet\n");
+                    zip.Write(words, 0, words.Length);
+                }
+                RapidSpellChecker checker = new RapidSpellChecker();
+                checker.DictFilePath = path;
+                Assert.True(checker.LookUp("glimmet"));
+                Assert.False(checker.LookUp("house"));
+                Assert.Equal(new[] { "house@6-11:0" }, BadWords(checker, "Blorf house glimmet").ToArray());
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+    }
+}
