@@ -3,6 +3,7 @@ using System.IO;
 using System.Text;
 using System.Collections;
 using System.Diagnostics;
+using Zallavio.RapidSpell;
 using Zallavio.RapidSpell.Wpf;
 using Microsoft.Win32;
 

@@ -116,7 +116,8 @@ namespace SpellChecker {
 
 		private void OnRapidSpellDialogSpellCheckFinished(object sender, Zallavio.RapidSpell.Wpf.Event.SpellCheckEventArgs e) {
 			// After a spell check has finished the targets are removed from the dialog.
-			spellCheckingTargets.ForEach(targetElement => ((IFormServiceHost)host).RapidSpellDialog.RemoveTextComponent(targetElement));
+			// The dialog holds adapters of its own for these boxes, so they are matched by text box.
+			spellCheckingTargets.ForEach(targetElement => ((IFormServiceHost)host).RapidSpellDialog.RemoveTextComponent(targetElement.WrappedTextBox));
 		}
 
 		/// <summary>

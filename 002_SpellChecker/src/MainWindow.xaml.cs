@@ -56,7 +56,9 @@ namespace SpellChecker
 
         private void button1_Click(object sender, RoutedEventArgs e)
         {
-            // Throws if no PART_RapidSpellDialog was found in the template.
+            // The window's spell-checking text boxes are handed to the dialog first; it throws
+            // while it holds none.
+            FormServiceController.ForceSpellCheck(button1);
             rapidSpellDialog.Check();
         }
     }

@@ -105,10 +105,10 @@ namespace Zallavio.RapidSpell
         /// <summary>Whether "thecat" is offered "the cat".</summary>
         public bool SuggestSplitWords { get; set; }
 
-        /// <summary>Whether words that mix upper and lower case past the first letter pass.</summary>
+        /// <summary>Whether a word spelled right but with capitals mixed in, as "HeLLo", passes.</summary>
         public bool AllowMixedCase { get; set; }
 
-        /// <summary>Whether a word passes in any case, as "vancouver" for "Vancouver".</summary>
+        /// <summary>Whether a word passes in any case, as "africa" for "Africa".</summary>
         public bool AllowAnyCase { get; set; }
 
         /// <summary>Whether dictionary words with a capital, as names, are offered for a lower-case word.</summary>
@@ -532,7 +532,8 @@ namespace Zallavio.RapidSpell
 
         /// <summary>
         /// Looks a single word up under the case rules: as written; in lower case when it is
-        /// capitalised; in any case when it is all capitals or the options allow it.
+        /// capitalised; in any case when it is all capitals; mixed or any case as the options
+        /// allow.
         /// </summary>
         private bool LookUpCased(string word)
         {
@@ -544,7 +545,8 @@ namespace Zallavio.RapidSpell
                 return InDictionaries(word.ToLowerInvariant(), false);
             if (word == "i" && IgnoreInEnglishLowerCaseI)
                 return true;
-            if (AllowMixedCase && IsMixedCase(word))
+            if (AllowMixedCase && IsMixedCase(word)
+                && (InDictionaries(word.ToLowerInvariant(), false) || InDictionaries(MakeCap(word.ToLowerInvariant()), false)))
                 return true;
             return AllowAnyCase && InDictionaries(word, true);
         }

@@ -1,0 +1,80 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Text;
+using Microsoft.Win32;
+using Xunit;
+using Zallavio.RapidSpell;
+
+namespace SpellChecker.Tests
+{
+    public class ProgramTests : IDisposable
+    {
+        private const string CustomDictionariesKey = @"Software\Microsoft\Shared Tools\Proofing Tools\1.0\Custom Dictionaries";
+        private readonly string appData = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        public ProgramTests()
+        {
+            Directory.CreateDirectory(appData);
+            Environment.SetEnvironmentVariable("appdata", appData);
+            Environment.SetEnvironmentVariable("APPDATA", appData);
+            Registry.CurrentUser.DeleteSubKeyTree(CustomDictionariesKey, false);
+        }
+
+        public void Dispose()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(CustomDictionariesKey, false);
+            Directory.Delete(appData, true);
+        }
+
+        private string WriteCustomDic(string name, params string[] words)
+        {
+            string folder = Path.Combine(appData, "Microsoft", "UProof");
+            Directory.CreateDirectory(folder);
+            string path = Path.Combine(folder, name);
+            File.WriteAllLines(path, words, Encoding.Unicode);
+            return path;
+        }
+
+        [Fact]
+        public void CustomDictionaryNamedInTheRegistryIsReadAndAddedTo()
+        {
+            string path = WriteCustomDic("Mine.dic", "Zallavio", "Syteza");
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(CustomDictionariesKey))
+                key.SetValue("1", "Mine.dic");
+
+            CustomUserDictionary dictionary = new CustomUserDictionary("test");
+            Assert.True(dictionary.IsValid());
+            ArrayList words = new ArrayList();
+            Assert.Equal(2, dictionary.ReadAll(words));
+            Assert.Equal(new object[] { "Zallavio", "Syteza" }, words.ToArray());
+
+            Assert.True(dictionary.AddWord("Quuxly"));
+            Assert.Equal(new[] { "Zallavio", "Syteza", "Quuxly" }, File.ReadAllLines(path, Encoding.Unicode));
+        }
+
+        [Fact]
+        public void WithoutKeyOrFileTheDictionaryIsInvalidAndWritesNothing()
+        {
+            CustomUserDictionary dictionary = new CustomUserDictionary("test");
+            Assert.False(dictionary.IsValid());
+            Assert.False(dictionary.AddWord("Quuxly"));
+            Assert.False(File.Exists(Path.Combine(appData, "Microsoft", "UProof", "Custom.dic")));
+        }
+
+        [Fact]
+        public void ConfiguredEngineAcceptsAWordOnlyInTheUserDictionary()
+        {
+            WriteCustomDic("Custom.dic", "Zallavio");
+            CustomUserDictionary dictionary = ZallavioConfigurator.CreateUserDictionary();
+            RapidSpellChecker checker = new RapidSpellChecker();
+            checker.Check("Zallavio works.");
+            Assert.Equal("Zallavio", checker.NextBadWord().Word);
+
+            ZallavioConfigurator.ConfigureCheckerEngine(checker, dictionary);
+            Assert.Same(dictionary, checker.userDictionary);
+            checker.Check("Zallavio works.");
+            Assert.Null(checker.NextBadWord());
+        }
+    }
+}
