@@ -92,6 +92,12 @@ namespace SpellChecker.Tests
             RapidSpellChecker checker = new RapidSpellChecker();
             Assert.Equal(new[] { "the@11-14:" + BadWord.REASON_DUPLICATE, "then@20-24:" + BadWord.REASON_CAPITALIZATION },
                 BadWords(checker, "We saw the the cat. then it ran, the. The end.").ToArray());
+            checker.SetOptionalContext("It rained. ", null);
+            checker.Check("then it ran", false);
+            Assert.Equal(BadWord.REASON_CAPITALIZATION, checker.NextBadWord().Reason);
+            checker.SetOptionalContext("and ", null);
+            checker.Check("then it ran", false);
+            Assert.Null(checker.NextBadWord());
             checker.WarnDuplicates = false;
             checker.IgnoreIncorrectSentenceCapitalization = true;
             Assert.Empty(BadWords(checker, "We saw the the cat. then it ran."));

@@ -37,19 +37,25 @@ namespace Zallavio.RapidSpell.Wpf.FrameWorkSpecific
         /// </summary>
         public bool IsStartOfSentence(int position)
         {
-            string before = Text.Substring(0, Math.Min(position, Text.Length));
-            string trimmed = before.TrimEnd();
-            if (trimmed.Length == 0)
-            {
-                if (TextBefore == null)
-                    return false;
-                before = TextBefore + before;
-                trimmed = before.TrimEnd();
-                if (trimmed.Length == 0)
-                    return true;
-            }
-            char last = trimmed[trimmed.Length - 1];
-            return trimmed.Length < before.Length && (last == '.' || last == '?' || last == '!');
+            string text = Text;
+            int i = Math.Min(position, text.Length) - 1;
+            while (i >= 0 && char.IsWhiteSpace(text[i]))
+                i--;
+            if (i >= 0)
+                return i < position - 1 && IsSentenceEnd(text[i]);
+            if (TextBefore == null)
+                return false;
+            int j = TextBefore.Length - 1;
+            while (j >= 0 && char.IsWhiteSpace(TextBefore[j]))
+                j--;
+            if (j < 0)
+                return true;
+            return (position > 0 || j < TextBefore.Length - 1) && IsSentenceEnd(TextBefore[j]);
+        }
+
+        private static bool IsSentenceEnd(char c)
+        {
+            return c == '.' || c == '?' || c == '!';
         }
 
         protected override void Mark(string text, byte[] kinds)

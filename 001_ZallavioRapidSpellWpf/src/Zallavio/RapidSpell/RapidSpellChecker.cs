@@ -450,7 +450,7 @@ namespace Zallavio.RapidSpell
                 string previous = previousWord;
                 previousWord = word;
                 int reason;
-                if (Flagged(word) && !ignoreList.Contains(word))
+                if (Flagged(word))
                     reason = BadWord.REASON_MISSPELLING;
                 else if (WarnDuplicates && IsDuplicateWord(previous, word, _WordStart, text))
                     reason = BadWord.REASON_DUPLICATE;
