@@ -33,7 +33,6 @@ namespace Zallavio.RapidSpell
         private Stream dictFileStream;
         private UserDictionary theUserDictionary;
         private string userDictionaryPath;
-        private readonly ArrayList userWords = new ArrayList();
         private ArrayList ignoreList = new ArrayList();
         private AdvancedTextBoundary textBoundary = new AdvancedTextBoundary();
 
@@ -300,9 +299,13 @@ namespace Zallavio.RapidSpell
                 theUserDictionary = new UserDictionary(userDictionaryPath);
         }
 
+        /// <summary>
+        /// The user dictionary's words as they stand now, in a list of their own, since
+        /// suggestions are looked for on another thread.
+        /// </summary>
         private ArrayList UserWords()
         {
-            userWords.Clear();
+            ArrayList userWords = new ArrayList();
             if (theUserDictionary != null && theUserDictionary.IsValid())
                 theUserDictionary.ReadAll(userWords);
             return userWords;
