@@ -1,4 +1,5 @@
 using Xunit;
+using Zallavio.RapidSpell;
 using Zallavio.RapidSpell.Wpf;
 
 namespace SpellChecker.Tests
@@ -8,9 +9,9 @@ namespace SpellChecker.Tests
         [Fact]
         public void MadeUpKeysAreRefused()
         {
-            Assert.False(new K().cLic("0123456789ABCDEF3"));
-            Assert.False(new K().cLic("not a key"));
-            Assert.False(new K().cLic(""));
+            Assert.False(KLicenseProvider.IsKeyValid("0123456789ABCDEF3", typeof(RapidSpellChecker)));
+            Assert.False(KLicenseProvider.IsKeyValid("not a key", typeof(RapidSpellChecker)));
+            Assert.False(KLicenseProvider.IsKeyValid("", typeof(RapidSpellChecker)));
         }
     }
 }
