@@ -509,7 +509,8 @@ namespace Zallavio.RapidSpell
             word = word.Replace('\u2019', '\'');
             if (word.Length == 0 || ignoreList.Contains(word))
                 return true;
-            if (LookUpCased(word))
+            ArrayList userWords = null;
+            if (LookUpCased(word, ref userWords))
                 return true;
             if (word.IndexOf('-') >= 0 && LookIntoHyphenatedText)
             {
@@ -517,7 +518,7 @@ namespace Zallavio.RapidSpell
                 foreach (string part in word.Split('-'))
                 {
                     if (part.Length == 0) continue;
-                    if (!LookUpCased(part)) return false;
+                    if (!LookUpCased(part, ref userWords)) return false;
                     any = true;
                 }
                 return any;
@@ -526,40 +527,42 @@ namespace Zallavio.RapidSpell
             if (apostrophe > 0 && Array.IndexOf(ApostropheEndings, word.Substring(apostrophe + 1).ToLowerInvariant()) >= 0)
             {
                 string stem = word.Substring(0, apostrophe);
-                return LookUpCased(stem) || (stem.Length > 1 && stem.EndsWith("n", StringComparison.OrdinalIgnoreCase) && LookUpCased(stem.Substring(0, stem.Length - 1)));
+                return LookUpCased(stem, ref userWords) || (stem.Length > 1 && stem.EndsWith("n", StringComparison.OrdinalIgnoreCase) && LookUpCased(stem.Substring(0, stem.Length - 1), ref userWords));
             }
             if (CheckCompoundWords && word.Length >= 2 * MinCompoundPart)
-                return FindCompoundWords(word, new ArrayList());
+                return FindCompoundWords(word, new ArrayList(), ref userWords);
             return false;
         }
 
         /// <summary>
         /// Looks a single word up under the case rules: as written; in lower case when it is
         /// capitalised; in any case when it is all capitals; mixed or any case as the options
-        /// allow.
+        /// allow. userWords is the user dictionary's word list, read on first need.
         /// </summary>
-        private bool LookUpCased(string word)
+        private bool LookUpCased(string word, ref ArrayList userWords)
         {
-            if (InDictionaries(word, false))
+            if (InDictionaries(word, false, ref userWords))
                 return true;
             if (IsAllCaps(word))
-                return ignoreCapitalizedWords || InDictionaries(word, true);
+                return ignoreCapitalizedWords || InDictionaries(word, true, ref userWords);
             if (IsStartsWithCap(word) && word.Substring(1) == word.Substring(1).ToLowerInvariant())
-                return InDictionaries(word.ToLowerInvariant(), false);
+                return InDictionaries(word.ToLowerInvariant(), false, ref userWords);
             if (word == "i" && IgnoreInEnglishLowerCaseI)
                 return true;
             if (AllowMixedCase && IsMixedCase(word)
-                && (InDictionaries(word.ToLowerInvariant(), false) || InDictionaries(MakeCap(word.ToLowerInvariant()), false)))
+                && (InDictionaries(word.ToLowerInvariant(), false, ref userWords) || InDictionaries(MakeCap(word.ToLowerInvariant()), false, ref userWords)))
                 return true;
-            return AllowAnyCase && InDictionaries(word, true);
+            return AllowAnyCase && InDictionaries(word, true, ref userWords);
         }
 
-        private bool InDictionaries(string word, bool ignoreCase)
+        private bool InDictionaries(string word, bool ignoreCase, ref ArrayList userWords)
         {
             WordList main = MainDictionary;
             if (ignoreCase ? main.ContainsIgnoringCase(word) : main.Contains(word))
                 return true;
-            foreach (string userWord in UserWords())
+            if (userWords == null)
+                userWords = UserWords();
+            foreach (string userWord in userWords)
             {
                 if (string.Equals(userWord, word, ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal))
                     return true;
@@ -581,20 +584,26 @@ namespace Zallavio.RapidSpell
         /// </summary>
         public bool FindCompoundWords(string word, ArrayList words)
         {
+            ArrayList userWords = null;
+            return FindCompoundWords(word, words, ref userWords);
+        }
+
+        private bool FindCompoundWords(string word, ArrayList words, ref ArrayList userWords)
+        {
             for (int i = word.Length - MinCompoundPart; i >= MinCompoundPart; i--)
             {
                 string tail = word.Substring(i);
                 string head = word.Substring(0, i);
-                if (!LookUpCased(tail))
+                if (!LookUpCased(tail, ref userWords))
                     continue;
                 int count = words.Count;
                 words.Add(tail);
-                if (LookUpCased(head))
+                if (LookUpCased(head, ref userWords))
                 {
                     words.Add(head);
                     return true;
                 }
-                if (FindCompoundWords(head, words))
+                if (FindCompoundWords(head, words, ref userWords))
                     return true;
                 words.RemoveRange(count, words.Count - count);
             }
@@ -720,13 +729,14 @@ namespace Zallavio.RapidSpell
             if (string.IsNullOrEmpty(word))
                 return suggestions;
             string lower = word.ToLowerInvariant();
+            ArrayList userWords = null;
             if (SuggestSplitWords)
             {
                 for (int i = 1; i < word.Length; i++)
                 {
                     string left = word.Substring(0, i), right = word.Substring(i);
                     if ((left.Length > 1 || left == "a" || left == "I") && (right.Length > 1 || right == "a")
-                        && LookUpCased(left) && LookUpCased(right))
+                        && LookUpCased(left, ref userWords) && LookUpCased(right, ref userWords))
                         suggestions.Add(left + " " + right);
                 }
             }
@@ -736,7 +746,7 @@ namespace Zallavio.RapidSpell
                 : ClosestCandidates(lower);
             if (includeUserDictionaryInSuggestions)
             {
-                foreach (string userWord in UserWords())
+                foreach (string userWord in userWords ?? UserWords())
                     candidates.Add(userWord);
             }
 
