@@ -87,6 +87,35 @@ namespace SpellChecker.Tests
         }
 
         [Fact]
+        public void ChangeLeavesThePresentersBadWordAndItsUndoBringsTheWordBack()
+        {
+            // The calls and their order are RapidSpellGUIPresenter's: ChangeWord, Change All, Undo.
+            RapidSpellChecker checker = new RapidSpellChecker();
+            checker.Check("I recieve it and recieve more.");
+            BadWord held = checker.NextBadWord();
+            checker.ChangeBadWord("receive");
+            Assert.Equal("recieve", held.Word);
+            Assert.Equal("I receive it and recieve more.", checker.Text);
+            RapidSpellChecker.State afterChange = checker.GetUndoableStatePoint();
+            Assert.Equal("recieve", checker.NextBadWord().Word);
+
+            checker.RevertToUndoableStatePoint(afterChange);
+            checker.ChangeBadWord(new BadWord("receive", held.StartPosition, held.StartPosition + 7), held.Word);
+            checker.RevertToUndoableStatePoint(afterChange);
+            Assert.Equal("I recieve it and recieve more.", checker.Text);
+            BadWord again = checker.NextBadWord();
+            Assert.Equal("recieve", again.Word);
+            Assert.Equal(2, again.StartPosition);
+
+            checker.Check("On the the words");
+            BadWord duplicate = checker.NextBadWord();
+            duplicate.StartPosition -= 1;
+            duplicate.Word = " " + duplicate.Word;
+            checker.ChangeBadWord("");
+            Assert.Equal("On the words", checker.Text);
+        }
+
+        [Fact]
         public void DuplicatesAndSentenceCapitalsHaveTheirReasons()
         {
             RapidSpellChecker checker = new RapidSpellChecker();
@@ -97,6 +126,10 @@ namespace SpellChecker.Tests
             Assert.Equal(BadWord.REASON_CAPITALIZATION, checker.NextBadWord().Reason);
             checker.SetOptionalContext("and ", null);
             checker.Check("then it ran", false);
+            Assert.Null(checker.NextBadWord());
+            checker.SetOptionalContext("", null);
+            checker.Check("A cat.", true);
+            checker.Check("cat sat", false);
             Assert.Null(checker.NextBadWord());
             checker.WarnDuplicates = false;
             checker.IgnoreIncorrectSentenceCapitalization = true;
@@ -113,6 +146,13 @@ namespace SpellChecker.Tests
             b.SeparateHyphenWords = true;
             Assert.Equal(4, b.Following(0));
             Assert.Equal(5, b.Preceding(8));
+
+            // The as-you-type agent asks IsWord(0, 0) at the first word of a widened range.
+            RapidSpellChecker checker = new RapidSpellChecker();
+            checker.Check("Yes the the cat ", false);
+            Assert.True(checker.IsWord(0, 0));
+            Assert.True(checker.IsWord(4, 11));
+            Assert.False(checker.IsWord(5, 7));
 
             b = new SimpleTextBoundary();
             b.SetText("don't   couldn't 'quote'");

@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
 using System.IO;
+using System.Reflection;
+using System.Resources;
 using System.Text;
 using Microsoft.Win32;
 using Xunit;
@@ -60,6 +62,21 @@ namespace SpellChecker.Tests
             Assert.False(dictionary.IsValid());
             Assert.False(dictionary.AddWord("Quuxly"));
             Assert.False(File.Exists(Path.Combine(appData, "Microsoft", "UProof", "Custom.dic")));
+        }
+
+        [Fact]
+        public void StartPageIsWhereAppXamlsStartupUriLooks()
+        {
+            // App.xaml's StartupUri "MainWindow.xaml" is resolved from the assembly root.
+            Assembly program = typeof(CustomUserDictionary).Assembly;
+            using (Stream stream = program.GetManifestResourceStream("SpellChecker.g.resources"))
+            using (ResourceReader reader = new ResourceReader(stream))
+            {
+                ArrayList names = new ArrayList();
+                foreach (DictionaryEntry entry in reader)
+                    names.Add(entry.Key);
+                Assert.Contains("mainwindow.baml", names.ToArray());
+            }
         }
 
         [Fact]

@@ -391,6 +391,7 @@ namespace Zallavio.RapidSpell
             this.text = text ?? "";
             textBoundary.SetText(this.text);
             textBoundary.TextBefore = isStartOfTextBody ? "" : contextBefore;
+            contextBefore = null;
             position = 0;
             previousWord = null;
             currentBadWord = null;
@@ -398,7 +399,7 @@ namespace Zallavio.RapidSpell
 
         /// <summary>
         /// The text before and after the text that the next Check takes, for the rules that look
-        /// past its ends.
+        /// past its ends; that Check uses it up.
         /// </summary>
         public void SetOptionalContext(string beforeToCheckSnippet, string afterToCheckSnippet)
         {
@@ -437,12 +438,11 @@ namespace Zallavio.RapidSpell
         }
 
         /// <summary>
-        /// Whether text from start to end is one whole word.
+        /// Whether start and end both lie on word boundaries of the checked text; offset 0 always does.
         /// </summary>
         public bool IsWord(int start, int end)
         {
-            return start < end && textBoundary.IsBoundaryLeft(start) && textBoundary.IsBoundaryRight(end)
-                && textBoundary.Following(start) == end;
+            return textBoundary.IsBoundary(start) && textBoundary.IsBoundary(end);
         }
 
         public BadWord NextBadWord()
@@ -662,7 +662,8 @@ namespace Zallavio.RapidSpell
 
         /// <summary>
         /// Replaces the text that badWord spans with newWord, moves the offsets after it and
-        /// continues checking after newWord.
+        /// continues checking after newWord. badWord is left as it was: a current bad word at
+        /// that place becomes a new object for newWord.
         /// </summary>
         public void ChangeBadWord(BadWord badWord, string newWord)
         {
@@ -677,11 +678,7 @@ namespace Zallavio.RapidSpell
             if (currentBadWord != null)
             {
                 if (currentBadWord == badWord || currentBadWord.StartPosition == start)
-                {
-                    currentBadWord.Word = newWord;
-                    currentBadWord.StartPosition = start;
-                    currentBadWord.EndPosition = start + newWord.Length;
-                }
+                    currentBadWord = new BadWord(newWord, start, start + newWord.Length, currentBadWord.Reason);
                 else if (currentBadWord.StartPosition >= end)
                     currentBadWord.Shift(delta);
             }
