@@ -116,6 +116,22 @@ namespace SpellChecker.Tests
         }
 
         [Fact]
+        public void AWordIgnoredOnceMatchesOnlyThatOccurrenceFoundAgain()
+        {
+            // RapidSpellDialog's pre-check: the ignore-once list holds the bad words built by the
+            // as-you-type agent and by the presenter (reason left out), the engine finds them anew.
+            ArrayList ignoreOnce = new ArrayList { new BadWord("recieve", 2, 9), new BadWord("the", 39, 42) };
+            RapidSpellChecker checker = new RapidSpellChecker();
+            checker.SetOptionalContext("", null);
+            checker.Check("I recieve it and recieve more, and the the rest.", true);
+            Assert.True(ignoreOnce.Contains(checker.NextBadWord()));
+            Assert.False(ignoreOnce.Contains(checker.NextBadWord()));
+            BadWord duplicate = checker.NextBadWord();
+            Assert.Equal(BadWord.REASON_DUPLICATE, duplicate.Reason);
+            Assert.True(ignoreOnce.Contains(duplicate));
+        }
+
+        [Fact]
         public void DuplicatesAndSentenceCapitalsHaveTheirReasons()
         {
             RapidSpellChecker checker = new RapidSpellChecker();

@@ -201,6 +201,8 @@ DependencyProperty.Register("RapidSpellDialog", typeof(RapidSpellDialog),
                 RapidSpellAsYouType.RapidSpellChecker.IgnoreAll(e.BadWord.Word);
                 RapidSpellAsYouType.ForceCheckAll();
             }
+            else
+                RapidSpellAsYouType.IgnoreOnce(e.BadWord, FindIAYT(e.TextBox));
             RepaintUnderlines();
 
             delayPaint();

@@ -2043,8 +2043,10 @@ namespace Zallavio.RapidSpell.Wpf
 
                 ISpellCheckableTextComponent textBoxBase = FindISpellCheckableTextComponent(e.TextBox);
                 // When the text box cannot be matched to a registered component, nothing is
-                // recorded. The word would then be reported again in a later pre-check.
-                if(textBoxBase != null){
+                // recorded. The word would then be reported again in a later pre-check. A word
+                // already in the list (the dialog's own ignore, handed back by as-you-type's
+                // IgnoreOnce through the coupler) is not added twice, so one undo cancels it.
+                if(textBoxBase != null && !RapidSpellGUIPresenter.BadWordIsIgnored(e.BadWord, ignoreOnceBadWords[textBoxBase] as ArrayList)){
                     if (!ignoreOnceBadWords.ContainsKey(textBoxBase))
                     {
                         ignoreOnceBadWords[textBoxBase] = new ArrayList();

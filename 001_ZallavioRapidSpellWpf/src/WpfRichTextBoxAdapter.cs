@@ -54,8 +54,8 @@ namespace Zallavio.RapidSpell.Wpf
                         }
         }
         /// <summary>
-        /// Two adapters are equal when they wrap the same RichTextBox. GetHashCode still uses the
-        /// base implementation.
+        /// Two adapters are equal when they wrap the same RichTextBox; GetHashCode hashes that box
+        /// too.
         /// </summary>
         public override bool Equals(object obj)
         {
@@ -66,7 +66,7 @@ namespace Zallavio.RapidSpell.Wpf
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return txc == null ? 0 : txc.GetHashCode();
         }
 
 		RichTextBox txc;

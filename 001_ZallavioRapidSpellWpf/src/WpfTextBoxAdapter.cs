@@ -47,9 +47,9 @@ namespace Zallavio.RapidSpell.Wpf
 
         public override int GetHashCode()
         {
-            // Uses the object's identity hash, so two adapters that are equal by Equals can still
-            // hash differently.
-            return base.GetHashCode();
+            // Hashes the wrapped TextBox, as Equals compares it, so an equal adapter finds the
+            // same Hashtable entry.
+            return txc == null ? 0 : txc.GetHashCode();
         }
 
         #endregion

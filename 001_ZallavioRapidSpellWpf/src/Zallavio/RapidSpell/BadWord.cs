@@ -58,6 +58,21 @@ namespace Zallavio.RapidSpell
             EndPosition += delta;
         }
 
+        /// <summary>
+        /// The same word at the same offsets, whatever the reason, as the ignore-once lists match
+        /// a bad word found again.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            BadWord other = obj as BadWord;
+            return other != null && other.Word == Word && other.StartPosition == StartPosition && other.EndPosition == EndPosition;
+        }
+
+        public override int GetHashCode()
+        {
+            return StartPosition ^ (EndPosition << 16);
+        }
+
         public BadWord Clone()
         {
             return new BadWord(Word, StartPosition, EndPosition, Reason);
