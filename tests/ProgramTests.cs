@@ -65,6 +65,45 @@ namespace SpellChecker.Tests
         }
 
         [Fact]
+        public void RemovedAndEditedWordsLeaveTheDefaultFileAndAreFlaggedAgain()
+        {
+            string path = WriteCustomDic("Custom.dic", "Zallavio", "Syteza", "Quuxly");
+            string other = WriteCustomDic("Other.dic", "Frobnic");
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(CustomDictionariesKey))
+            {
+                key.SetValue("1", "Custom.dic");
+                key.SetValue("2", "Other.dic");
+            }
+            CustomUserDictionary dictionary = ZallavioConfigurator.CreateUserDictionary();
+            RapidSpellChecker checker = new RapidSpellChecker();
+            ZallavioConfigurator.ConfigureCheckerEngine(checker, dictionary);
+
+            // The dialog's Undo of Add.
+            Assert.True(dictionary.RemoveWord("Zallavio"));
+            ArrayList words = new ArrayList();
+            dictionary.ReadAll(words);
+            words.Sort();
+            Assert.Equal(new object[] { "Frobnic", "Quuxly", "Syteza" }, words.ToArray());
+            Assert.Equal(new[] { "Syteza", "Quuxly" }, File.ReadAllLines(path, Encoding.Unicode));
+            checker.Check("Zallavio works.");
+            Assert.Equal("Zallavio", checker.NextBadWord().Word);
+
+            // The editor's OK, after deleting two words and adding one.
+            words.Remove("Syteza");
+            words.Remove("Frobnic");
+            words.Add("Blorf");
+            Assert.True(dictionary.SaveList(words));
+            ArrayList saved = new ArrayList();
+            dictionary.ReadAll(saved);
+            Assert.Equal(new object[] { "Quuxly", "Blorf" }, saved.ToArray());
+            Assert.Equal(new[] { "Quuxly", "Blorf" }, File.ReadAllLines(path, Encoding.Unicode));
+            Assert.Equal(Encoding.Unicode, CustomUserDictionary.GetFileEncoding(path));
+            Assert.Equal(new[] { "Frobnic" }, File.ReadAllLines(other, Encoding.Unicode));
+            checker.Check("Syteza works.");
+            Assert.Equal("Syteza", checker.NextBadWord().Word);
+        }
+
+        [Fact]
         public void StartPageIsWhereAppXamlsStartupUriLooks()
         {
             // App.xaml's StartupUri "MainWindow.xaml" is resolved from the assembly root.

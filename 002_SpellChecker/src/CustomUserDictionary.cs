@@ -147,6 +147,47 @@ namespace SpellChecker
         }
 
         /// <summary>
+        /// Remove a word from the dictionary.
+        /// The word is also taken out of the default custom dictionary file.
+        /// </summary>
+        /// <param name="word">Word to be removed.</param>
+        /// <returns>False when there is no default custom dictionary file.</returns>
+        public override bool RemoveWord(string word)
+        {
+            while (wordList.Contains(word))
+            {
+                wordList.Remove(word);
+            }
+            return WriteDefaultFile(new ArrayList(new string[] { word }), new ArrayList());
+        }
+
+        /// <summary>
+        /// Make the given list the words of the dictionary, as the dictionary editor does.
+        /// The default custom dictionary file loses the words left out and gains the new ones;
+        /// words read from the other files stay in those files.
+        /// </summary>
+        /// <param name="words">The new words of the dictionary.</param>
+        /// <returns>False when there is no default custom dictionary file.</returns>
+        public override bool SaveList(ArrayList words)
+        {
+            ArrayList removedWords = new ArrayList();
+            foreach (string word in wordList)
+            {
+                if (!words.Contains(word))
+                    removedWords.Add(word);
+            }
+            ArrayList newWords = new ArrayList();
+            foreach (string word in words)
+            {
+                if (!wordList.Contains(word))
+                    newWords.Add(word);
+            }
+            wordList.Clear();
+            wordList.AddRange(words);
+            return WriteDefaultFile(removedWords, newWords);
+        }
+
+        /// <summary>
         /// Gets all words of the dictionary.
         /// </summary>
         /// <param name="words">List to be filled with the words.</param>
@@ -209,6 +250,34 @@ namespace SpellChecker
                 {
                 }
             }
+        }
+
+        /// <summary>
+        /// Rewrite the default custom dictionary file in its own encoding, without the removed
+        /// words and with the new ones at the end.
+        /// </summary>
+        /// <returns>False when there is no default custom dictionary file.</returns>
+        private bool WriteDefaultFile(ArrayList removedWords, ArrayList newWords)
+        {
+            if (!File.Exists(defaultCustomDicPath))
+                return false;
+            Encoding encoding = GetFileEncoding(defaultCustomDicPath);
+            try
+            {
+                ArrayList lines = new ArrayList();
+                foreach (string line in File.ReadAllLines(defaultCustomDicPath, encoding))
+                {
+                    if (!removedWords.Contains(line))
+                        lines.Add(line);
+                }
+                lines.AddRange(newWords);
+                File.WriteAllLines(defaultCustomDicPath, (string[])lines.ToArray(typeof(string)), encoding);
+            }
+            catch (IOException)
+            {
+            }
+            // As in AddWord, a failed write still returns true.
+            return true;
         }
 
         /// <summary>
