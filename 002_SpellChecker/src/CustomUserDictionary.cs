@@ -94,6 +94,7 @@ namespace SpellChecker
                         AddWordsFromFile(path);
                     }
                 }
+                vks.Close();
             }
         }
         #endregion

@@ -115,9 +115,10 @@ namespace SpellChecker {
 		}
 
 		private void OnRapidSpellDialogSpellCheckFinished(object sender, Zallavio.RapidSpell.Wpf.Event.SpellCheckEventArgs e) {
-			// After a spell check has finished the targets are removed from the dialog.
-			// The dialog holds adapters of its own for these boxes, so they are matched by text box.
-			spellCheckingTargets.ForEach(targetElement => ((IFormServiceHost)host).RapidSpellDialog.RemoveTextComponent(targetElement.WrappedTextBox));
+			// After a spell check has finished the targets are removed from the dialog. They are
+			// every box found in the window, registered for as-you-type checking or not, so the
+			// dialog's whole list is cleared.
+			((IFormServiceHost)host).RapidSpellDialog.ClearTextComponents();
 		}
 
 		/// <summary>

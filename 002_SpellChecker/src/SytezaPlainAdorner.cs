@@ -109,7 +109,7 @@ namespace SpellChecker
                             int startcharidx = i == firstSoftLineIndex ? start : tb.GetCharacterIndexFromLineIndex(i);
                             // Middle lines extend to their last character; the last line ends at
                             // the error end.
-                            Rect posTo = i == lastSoftLineIndex ? tb.GetRectFromCharacterIndex(end) : tb.GetRectFromCharacterIndex(startcharidx + tb.GetLineLength(i) - 1, true);
+                            Rect posTo = i == lastSoftLineIndex ? tb.GetRectFromCharacterIndex(end) : tb.GetRectFromCharacterIndex(tb.GetCharacterIndexFromLineIndex(i) + tb.GetLineLength(i) - 1, true);
                             // Uniting with the start rectangle turns the two caret rectangles into
                             // one box covering the segment.
                             posTo.Union(tb.GetRectFromCharacterIndex(startcharidx));
