@@ -179,6 +179,14 @@ namespace SpellChecker.Tests
             b.LanguageParsing = SimpleTextBoundary.FRENCH;
             Assert.Equal(3, b.Following(0));
 
+            // With email handling on, a run holding an '@' is one word; a dot alone does not
+            // join, and a dot ending the text is not read past.
+            CustomWordIterator w = new CustomWordIterator(new SimpleTextBoundary(), true);
+            w.SetText("see a.b then mail bob@x.org today.");
+            Assert.Equal(27, w.Following(18));
+            Assert.Equal(5, w.Preceding(6));
+            Assert.Equal(33, w.Following(28));
+
             AdvancedTextBoundary a = new AdvancedTextBoundary();
             a.IgnoreXML = true;
             a.SetText("one two <three> four <five>six seven");

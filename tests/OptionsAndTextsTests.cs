@@ -37,6 +37,8 @@ namespace SpellChecker.Tests
                 Assert.True(options.IgnoreCapitalizedWords);
                 Assert.True(options.AllowAnyCase);
 
+                // A first Save needs no file made by an earlier Load.
+                File.Delete(path);
                 options.SetUserOptions(false, true, false, true, false, true, false, true, false);
                 options.Save();
 
@@ -51,6 +53,14 @@ namespace SpellChecker.Tests
                 Assert.False(loaded.AllowAnyCase);
                 Assert.True(loaded.FindSuggestions);
                 Assert.False(loaded.OptionsHaveChanged());
+
+                // With Enabled off, neither Save nor Delete touches the stored options.
+                string stored = File.ReadAllText(path);
+                loaded.Enabled = false;
+                loaded.SetUserOptions(true, false, true, false, true, false, true, false, false);
+                loaded.Save();
+                loaded.Delete();
+                Assert.Equal(stored, File.ReadAllText(path));
             }
             finally
             {

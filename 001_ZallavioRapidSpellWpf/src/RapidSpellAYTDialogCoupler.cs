@@ -260,11 +260,12 @@ DependencyProperty.Register("RapidSpellDialog", typeof(RapidSpellDialog),
 
         private delegate void dpDelegate();
         /// <summary>
-        /// Runs on a background thread and posts the repaint back to the UI thread, because only
-        /// that thread can touch the controls.
+        /// Runs on a background thread, waits delayTime milliseconds and posts the repaint back to
+        /// the UI thread, because only that thread can touch the controls.
         /// </summary>
         private void delayPaintThread()
         {
+            System.Threading.Thread.Sleep(delayTime);
             this.Dispatcher.BeginInvoke(
                 new System.Threading.ThreadStart(
                     delegate
@@ -283,8 +284,8 @@ DependencyProperty.Register("RapidSpellDialog", typeof(RapidSpellDialog),
             delayPaint(300);
         }
         /// <summary>
-        /// The time is stored in delayTime, but the thread started here posts the repaint without
-        /// waiting.
+        /// The time is stored in delayTime, which the thread started here waits before it posts the
+        /// repaint.
         /// </summary>
         private void delayPaint(int time)
         {

@@ -28,12 +28,12 @@ namespace Zallavio.RapidSpell.Wpf
         public RapidSpellAsYouType(IContainer container) : base("RapidSpellAYT", 86, 28) {agents = new ArrayList(); }
 
         /// <summary>
-        /// The finalizer runs on the finalizer thread, so teardown is marshalled to this
-        /// component's Dispatcher; Invoke blocks until the dispatcher thread has run OnDisposed.
+        /// The finalizer runs on the finalizer thread, so teardown is posted to this component's
+        /// Dispatcher; BeginInvoke does not wait, so a busy or shut-down dispatcher cannot block it.
         /// </summary>
         ~RapidSpellAsYouType()
         {
-            this.Dispatcher.Invoke(new ThreadStart(() => OnDisposed(this, EventArgs.Empty)));
+            this.Dispatcher.BeginInvoke(new ThreadStart(() => OnDisposed(this, EventArgs.Empty)));
         }
         #endregion
 
@@ -1634,14 +1634,12 @@ namespace Zallavio.RapidSpell.Wpf
         public LanguageType LanguageParser
         {
             get { return languageParser; }
-            // The recheck runs before TextBoundary is updated, so it still splits words with the
-            // previous language's rules.
+            // The recheck runs after TextBoundary is updated, so it splits words with the new
+            // language's rules.
             set
             {
                 languageParser = value;
                 this.RapidSpellChecker.LanguageParser = languageParser;
-                if (RecheckTextOnPropertyChange)
-                    ForceCheckAll();
                 // Only English and German have their own boundary rules; every other language uses
                 // the French one.
                 if (value == LanguageType.ENGLISH)
@@ -1650,6 +1648,8 @@ namespace Zallavio.RapidSpell.Wpf
                     TextBoundary.LanguageParsing = FrameWorkSpecific.SimpleTextBoundary.GERMAN;                    
                 else
                     TextBoundary.LanguageParsing = FrameWorkSpecific.SimpleTextBoundary.FRENCH;
+                if (RecheckTextOnPropertyChange)
+                    ForceCheckAll();
             }
         }
         #endregion
@@ -1815,7 +1815,7 @@ namespace Zallavio.RapidSpell.Wpf
                     agent.ForceCheckAll();
             }
             else if (theCurrentTextComponent != null)
-                FindTextComponentsAgent(theCurrentTextComponent).ForceCheckAll();
+                FindTextComponentsAgent(theCurrentTextComponent)?.ForceCheckAll();
         }
         #endregion
 
@@ -1978,9 +1978,9 @@ namespace Zallavio.RapidSpell.Wpf
                 agents.Remove(theAgent);
                 theAgent.ClearAllHighlights();
                 theAgent.Dispose();
+                if (agents.Count == 0)
+                    FireSpellCheckFinished();
             }
-            if (agents.Count == 0)
-                FireSpellCheckFinished();
         }
         /// <summary>
         /// A new adapter is passed in for lookup; the agent is found only if adapter equality

@@ -341,9 +341,9 @@ namespace Zallavio.RapidSpell.Wpf
         ~RapidSpellDialog()
         {
             // Dispose touches the dialog view and WPF text components, which belong to the
-            // dispatcher thread. The finalizer thread therefore hands the work to that dispatcher
-            // and blocks until it has run.
-            this.Dispatcher.Invoke(new ThreadStart(delegate()
+            // dispatcher thread. The finalizer thread therefore posts the work to that dispatcher
+            // without waiting for it, so a busy or shut-down dispatcher cannot block finalization.
+            this.Dispatcher.BeginInvoke(new ThreadStart(delegate()
             {
                 Dispose(true);
             }));
@@ -694,6 +694,9 @@ namespace Zallavio.RapidSpell.Wpf
 
                     refComponentsToCheck = value;
 
+                    // Disposed handlers leave the old components and are attached to the new ones,
+                    // as in ThirdPartyTextComponentsToCheck.
+                    RemoveTextBoxEventHandlers();
                     // One slot per box, so textComponents[i] corresponds to
                     // refComponentsToCheck[i] and to the value of cptr while it is checked. A box
                     // that is neither a TextBox nor a RichTextBox leaves its slot null, and
@@ -713,6 +716,7 @@ namespace Zallavio.RapidSpell.Wpf
                         else
                             textComponents[i] = null;
                     }
+                    AddTextBoxEventHandlers();
                                     
                 }
                 else
@@ -1548,12 +1552,20 @@ namespace Zallavio.RapidSpell.Wpf
         {
             // A null slot is skipped by advancing cptr and recursing, one slot per call. Null
             // slots come from unsupported box types or from null entries passed to
-            // TextBoxBasesToCheck.
+            // TextBoxBasesToCheck. Past the last slot cptr is rewound: a list with no box at all
+            // is an error, otherwise the run ends as in RSListenerEnd.
             if ((textComponents != null) && (textComponents.Length > 0) && textComponents[cptr] == null)
             {
                 //That text component is not there any more (eg. it was disposed of)
                 cptr++;                
                 if (cptr < textComponents.Length) Check();
+                else
+                {
+                    cptr = 0;
+                    if (!Array.Exists(textComponents, c => c != null))
+                        throw new Exception("Cannot call RapidSpellDialog.Check() without setting a text box to check. See TextBoxBaseToCheck or ThirdPartyTextComponentToCheck properties.");
+                    if (SpellCheckFinishedHandler != null) SpellCheckFinishedHandler(this, new SpellCheckEventArgs());
+                }
             }
             else
             {
@@ -1607,6 +1619,7 @@ namespace Zallavio.RapidSpell.Wpf
 
             rs.Options = this.Options;
             rs.OptionsPresenter = OptionsPresenter;
+            rs.OptionsPresenter.WordRemoved -= new WordRemovedEventHandler(OptionsPresenter_WordRemoved);
             rs.OptionsPresenter.WordRemoved += new WordRemovedEventHandler(OptionsPresenter_WordRemoved);
             // The options view edits the engine's own user dictionary, not a copy held by the
             // options.

@@ -2127,6 +2127,7 @@ namespace Zallavio.RapidSpell.Wpf
                 //Usually, we only want to check the selection.  If for some reason the
                 //selection is not overlaying the text there is no more text so we end here:
                 End();
+                return;
             }
             Resume();
         }

@@ -57,10 +57,11 @@ namespace Zallavio.RapidSpell.Wpf
                 if ( !active )
                     return;
 
-                Rect r0 = new Rect( 0, 0, 0, 0 );
+                Rect r0 = startP.GetCharacterRect( LogicalDirection.Forward );
                 Rect r1 = new Rect( 0, 0, 0, 0 );
 
                 if ( cachedStartP != null && startP.CompareTo( cachedStartP ) == 0 &&
+                     endP.CompareTo( cachedEndP ) == 0 &&
                      r0.X == cachedStart.X && r0.Y == cachedStart.Y )
                 {
                     r0 = cachedStart;

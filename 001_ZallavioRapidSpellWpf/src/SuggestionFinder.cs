@@ -18,7 +18,6 @@ namespace Zallavio.RapidSpell.Wpf
     {
         private Thread t;
         private ICheckerEngine spellChecker;
-        private ArrayList s;
         private bool threadAborted = false;
         private bool isTX;
 
@@ -79,6 +78,9 @@ namespace Zallavio.RapidSpell.Wpf
                     // label or the no-suggestions text once the list is ready.
                     dialogView.UIThreadInvoke(new UpdateTextDelegate(updateStatusText), new object[] { CultureText.Get(findingSuggestionsLabelText, guiLanguage) });
 
+                    // Each thread keeps its own list, so an older search finishing late cannot
+                    // replace the list of the newer one.
+                    ArrayList s;
                     try
                     {
                         // Duplicate and capitalization errors skip the dictionary search and get a

@@ -303,6 +303,7 @@ assertTrue(s.Following(1) == 4,"s.following() 0A on &nbsp; " + s.Following(1));
                 StreamReader reader = File.OpenText(
 @"\\buildhost.example\c\dev\work\components\rapidspell\dotnet\DEV\versailles treaty 1-26.txt");
                 string str = reader.ReadToEnd();
+                reader.Close();
                 RapidSpellChecker r1 = new RapidSpellChecker();
                 r1.Check("a");
                 DateTime s1 = DateTime.Now;
@@ -331,6 +332,7 @@ assertTrue(s.Following(1) == 4,"s.following() 0A on &nbsp; " + s.Following(1));
                 StreamReader reader = File.OpenText(
 @"\\buildhost.example\c\dev\work\components\rapidspell\dotnet\DEV\versailles treaty 1-26x2.txt");
                 string str = reader.ReadToEnd();
+                reader.Close();
                 RapidSpellChecker r1 = new RapidSpellChecker();
                 r1.Check("a");
                 DateTime s1 = DateTime.Now;
@@ -372,9 +374,9 @@ assertTrue(s.Following(1) == 4,"s.following() 0A on &nbsp; " + s.Following(1));
 			catch (ApplicationException e)
 			{
 				// Only ApplicationException is caught here, and it ends the whole process with
-				// exit code 0 because the checker could not start.
+				// exit code 1 because the checker could not start.
 				Console.WriteLine("\nError: Couldn't start RapidSpellChecker;\n" + e);
-				Environment.Exit(0);
+				Environment.Exit(1);
 			}
 
 			Console.Write("Testing Check Speed with IgnoreXML:");

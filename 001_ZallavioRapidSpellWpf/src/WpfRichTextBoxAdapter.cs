@@ -431,15 +431,15 @@ namespace Zallavio.RapidSpell.Wpf
 
         /// <summary>
         /// from and to are plain-text offsets. The selection adorner is added to the adorner layer
-        /// once, on the first call. GetAdornerLayer returns null when the control has no adorner
-        /// layer above it.
+        /// once, on the first call that finds it. GetAdornerLayer returns null when the control
+        /// has no adorner layer above it.
         /// </summary>
         public void Select(int from, int to)
         {
             if (myAdornerLayer == null)
             {
                 myAdornerLayer = System.Windows.Documents.AdornerLayer.GetAdornerLayer(txc);
-                myAdornerLayer.Add(this.SelectionAdorner);
+                if (myAdornerLayer != null) myAdornerLayer.Add(this.SelectionAdorner);
             }
 
             TextPointer textPointerFrom = txc.Document.ContentStart.GetPositionAtOffset(from);
@@ -449,8 +449,8 @@ namespace Zallavio.RapidSpell.Wpf
             // on a valid caret position.
             txc.Selection.Select(txc.Document.ContentStart.GetPositionAtOffset(ConvertPlainOffsetToSymbol(from)), txc.Document.ContentStart.GetPositionAtOffset(ConvertPlainOffsetToSymbol(to)).GetInsertionPosition(LogicalDirection.Backward));
             // The selection highlight is drawn only when the range is not empty.
-            this.myAdorner.active = to - from > 0;
-            myAdornerLayer.Update();
+            this.SelectionAdorner.active = to - from > 0;
+            if (myAdornerLayer != null) myAdornerLayer.Update();
             
         }
   

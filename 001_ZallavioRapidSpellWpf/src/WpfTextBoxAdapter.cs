@@ -101,16 +101,15 @@ namespace Zallavio.RapidSpell.Wpf
         }
 
         /// <summary>
-        /// The adorner layer is looked up only once. GetAdornerLayer returns null when the text box
-        /// has no adorner decorator above it, for example before it is in the visual tree, and then
-        /// the Add call throws.
+        /// The adorner layer is looked up until found. GetAdornerLayer returns null when the text
+        /// box has no adorner decorator above it, for example before it is in the visual tree.
         /// </summary>
         void EnsureAdorner()
         {
             if (myAdornerLayer == null)
             {
                 myAdornerLayer = AdornerLayer.GetAdornerLayer(this.txc);
-                myAdornerLayer.Add(this.SelectionAdorner);
+                if (myAdornerLayer != null) myAdornerLayer.Add(this.SelectionAdorner);
             }
         }
 
@@ -144,8 +143,8 @@ namespace Zallavio.RapidSpell.Wpf
                 EnsureAdorner();
                 // The selection highlight is drawn only while some text is selected. Update forces
                 // the layer to redraw at once.
-                myAdorner.active = value > 0;
-                myAdornerLayer.Update();
+                SelectionAdorner.active = value > 0;
+                if (myAdornerLayer != null) myAdornerLayer.Update();
             }
         }
 
@@ -160,8 +159,8 @@ namespace Zallavio.RapidSpell.Wpf
         {
             EnsureAdorner();
             txc.Select(from, to - from);
-            myAdorner.active = (to-from) > 0;
-            myAdornerLayer.Update();
+            SelectionAdorner.active = (to-from) > 0;
+            if (myAdornerLayer != null) myAdornerLayer.Update();
         }
 
         public bool ReadOnly
@@ -216,10 +215,7 @@ namespace Zallavio.RapidSpell.Wpf
                 txc.KeyDown -= new KeyEventHandler(OnKeyDown);
                 txc.KeyUp -= new KeyEventHandler(OnKeyUp);
                 txc.PreviewMouseDown -= new MouseButtonEventHandler(OnMouseDown);
-                // Removes the OnMouseUp handler from PreviewMouseDown, matching how it was added
-                // in setTextControl; the two lists must stay in step or a handler is left
-                // attached.
-                txc.PreviewMouseDown -= new MouseButtonEventHandler(OnMouseUp);
+                txc.PreviewMouseUp -= new MouseButtonEventHandler(OnMouseUp);
                 txc.ContextMenuOpening -= new ContextMenuEventHandler(txc_ContextMenuOpening); //also used for spelling suggestions in context menu
                 txc.LostFocus -= new RoutedEventHandler(txc_LostFocus);
                 txc.GotFocus -= new RoutedEventHandler(txc_GotFocus);
@@ -240,9 +236,7 @@ namespace Zallavio.RapidSpell.Wpf
             txc.KeyDown += new KeyEventHandler(OnKeyDown);
             txc.KeyUp += new KeyEventHandler(OnKeyUp);
             txc.PreviewMouseDown += new MouseButtonEventHandler(OnMouseDown);
-            // OnMouseUp is attached to PreviewMouseDown, so MouseUp subscribers are raised on
-            // button press, right after MouseDown subscribers.
-            txc.PreviewMouseDown += new MouseButtonEventHandler(OnMouseUp);
+            txc.PreviewMouseUp += new MouseButtonEventHandler(OnMouseUp);
 
             txc.ContextMenuOpening += new ContextMenuEventHandler(txc_ContextMenuOpening); //also used for spelling suggestions in context menu
             txc.LostFocus += new RoutedEventHandler(txc_LostFocus);
@@ -281,9 +275,8 @@ namespace Zallavio.RapidSpell.Wpf
         public TextBox TextControl
         {
             get { return txc; }
-            // Setting null only drops the reference and does not detach handlers, so the old text
-            // box keeps raising events into this adapter.
-            set { if (value != null) setTextControl(value); else txc = null; }
+            // Setting null detaches the handlers from the old text box before dropping it.
+            set { if (value != null) setTextControl(value); else { RemoveHandlers(); txc = null; } }
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -328,8 +321,8 @@ namespace Zallavio.RapidSpell.Wpf
 
             // Runs on the text box's dispatcher because the finalizer runs on the finalizer
             // thread, and WPF event handlers must be detached on the thread that owns the control.
-            // Invoke blocks the finalizer until that thread processes the call.
-            txc.Dispatcher.Invoke(new ThreadStart(
+            // BeginInvoke posts the call without blocking the finalizer.
+            txc.Dispatcher.BeginInvoke(new ThreadStart(
                 () =>
                 {
                     RemoveHandlers();

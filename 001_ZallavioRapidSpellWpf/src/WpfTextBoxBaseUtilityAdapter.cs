@@ -105,13 +105,16 @@ namespace Zallavio.RapidSpell.Wpf
             if (myAdornerLayer == null)
             {
                 // GetAdornerLayer returns null when the box has no decorator above it. The queued
-                // adorners would then hit a null layer.
+                // adorners then stay queued for a later Loaded.
                 myAdornerLayer = System.Windows.Documents.AdornerLayer.GetAdornerLayer(textBox);
 
-                foreach (Adorner a in adornersToAddOnLoad)
-                    myAdornerLayer.Add(a);
+                if (myAdornerLayer != null)
+                {
+                    foreach (Adorner a in adornersToAddOnLoad)
+                        myAdornerLayer.Add(a);
 
-                adornersToAddOnLoad.Clear();
+                    adornersToAddOnLoad.Clear();
+                }
             }
             #endregion
         }

@@ -429,7 +429,7 @@ namespace Zallavio.RapidSpell.Wpf.DialogViews
         }
         public void SuggestionsListClear()
         {
-            suggestionsList.SelectedItem=-1;
+            suggestionsList.ItemsSource=null;
         }
         public string SuggestionsListSelectedItem
         {

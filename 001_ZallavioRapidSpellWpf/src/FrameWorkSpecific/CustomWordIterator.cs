@@ -75,6 +75,8 @@ namespace Zallavio.RapidSpell.Wpf.FrameWorkSpecific
                         &&
                     (
                        (
+                        (i + 1 < text.Length)
+                        &&
                         (isEmailWhitespace(text[i]))
                         &&
                         (!isEmailWhitespace(text[i + 1]))
@@ -83,7 +85,7 @@ namespace Zallavio.RapidSpell.Wpf.FrameWorkSpecific
                        !char.IsWhiteSpace(text[i])
                     )
                ) {
-                if (text[i] == '@' && !(char.IsWhiteSpace(text[i + 1])))
+                if (text[i] == '@' && i + 1 < text.Length && !(char.IsWhiteSpace(text[i + 1])))
                     containsAtSymbol = true;
                 i = iterator.Following(i);
             }
@@ -125,11 +127,12 @@ namespace Zallavio.RapidSpell.Wpf.FrameWorkSpecific
                 i = iterator.Preceding(i);
             }
 
-            // An '@' makes the whole span one word. If only a dot was crossed, the span is
-            // measured again, backwards from the forward email break of the stop position.
+            // An '@' makes the whole span one word. If only a dot was crossed and the forward
+            // email break of the stop position found an '@' (it differs from the plain break), the
+            // span is measured again, backwards from that break.
             if (containsAtSymbol)
                 return i;
-            else if(containsDotSymbol)
+            else if(containsDotSymbol && followingEmailSpaceBreak(i) != iterator.Following(i))
                 return precedingEmailSpaceBreak(followingEmailSpaceBreak(i));
             else
                 return iterator.Preceding(originalIndex);

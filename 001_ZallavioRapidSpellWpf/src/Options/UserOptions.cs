@@ -11,7 +11,8 @@ namespace Zallavio.RapidSpell.Wpf.Options{
 	public class UserOptions{
 
 		/// <summary>
-		/// Load() returns at once when this is false and keeps the current options.
+		/// Load(), Save() and Delete() return at once when this is false and keep the current
+		/// options and the stored ones.
 		/// </summary>
 		private bool _Enabled = true;
 		/// <summary>
@@ -252,6 +253,8 @@ namespace Zallavio.RapidSpell.Wpf.Options{
 		/// UserOptions object.
 		/// </summary>
 		public void Delete(){
+			if (Enabled == false)
+				return;
 			// Opening the save stream creates or truncates the stored file, and closing it at once
 			// leaves it empty. With Stream storage and no stream supplied, the save stream is null
 			// and this line throws NullReferenceException.
@@ -410,10 +413,8 @@ namespace Zallavio.RapidSpell.Wpf.Options{
 				_SaveStream = new IsolatedStorageFileStream(this.settingsFileName,
 					FileMode.Create, _ISF);
 			} else if (StorageLocation == StorageType.FileSystem){
-				// FileMode.Truncate needs an existing file. Save or Delete with FileSystem storage
-				// throws FileNotFoundException unless the file exists, for example after a Load
-				// has created it.
-				_SaveStream = new System.IO.FileStream(this.settingsFileName, FileMode.Truncate, FileAccess.Write); 
+				// As for IsolatedStorage, FileMode.Create makes the file on first use or empties it.
+				_SaveStream = new System.IO.FileStream(this.settingsFileName, FileMode.Create, FileAccess.Write); 
 			} else{
 				// Same selection rule as loading: the handler's stream wins, otherwise the last
 				// CustomStreamForSaving is used.
@@ -436,6 +437,8 @@ namespace Zallavio.RapidSpell.Wpf.Options{
 		/// Saves the user preferences.
 		/// </summary>
 		public void Save(){
+			if (Enabled == false)
+				return;
 			// Save(Stream) closes the writer and with it this stream.
 			Save(CreateTruncatedSaveStream());
 		}
