@@ -1552,9 +1552,10 @@ namespace Zallavio.RapidSpell.Wpf
         {
             // A null slot is skipped by advancing cptr and recursing, one slot per call. Null
             // slots come from unsupported box types or from null entries passed to
-            // TextBoxBasesToCheck. Past the last slot cptr is rewound: a list with no box at all
-            // is an error, otherwise the run ends as in RSListenerEnd.
-            if ((textComponents != null) && (textComponents.Length > 0) && textComponents[cptr] == null)
+            // TextBoxBasesToCheck. Past the last slot cptr is rewound and the run ends as in
+            // RSListenerEnd.
+            if ((textComponents != null) && (textComponents.Length > 0) && textComponents[cptr] == null
+                && Array.Exists(textComponents, c => c != null))
             {
                 //That text component is not there any more (eg. it was disposed of)
                 cptr++;                
@@ -1562,14 +1563,12 @@ namespace Zallavio.RapidSpell.Wpf
                 else
                 {
                     cptr = 0;
-                    if (!Array.Exists(textComponents, c => c != null))
-                        throw new Exception("Cannot call RapidSpellDialog.Check() without setting a text box to check. See TextBoxBaseToCheck or ThirdPartyTextComponentToCheck properties.");
                     if (SpellCheckFinishedHandler != null) SpellCheckFinishedHandler(this, new SpellCheckEventArgs());
                 }
             }
             else
             {
-                // Reached when the list is null or empty.
+                // Reached when the list is null or empty, or holds no box at all.
                 if (textComponents == null || textComponents.Length == 0 || textComponents[cptr] == null)
                     throw new Exception("Cannot call RapidSpellDialog.Check() without setting a text box to check. See TextBoxBaseToCheck or ThirdPartyTextComponentToCheck properties.");
 

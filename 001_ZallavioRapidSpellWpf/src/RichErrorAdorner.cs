@@ -69,7 +69,6 @@ namespace Zallavio.RapidSpell.Wpf
                 }
                 else
                 {
-                    r0 = startP.GetCharacterRect( LogicalDirection.Forward );
                     r1 = endP.GetCharacterRect( LogicalDirection.Forward );
 
                     cachedStartP = startP;
