@@ -1760,6 +1760,12 @@ namespace Zallavio.RapidSpell.Wpf
             if (WordRemovedHandler != null) WordRemovedHandler(this,e);
         }
 
+        private const int GWL_STYLE = -16, WS_SYSMENU = 0x80000;
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern int GetWindowLong(IntPtr hWnd, int nIndex);
+        [System.Runtime.InteropServices.DllImport("user32.dll")]
+        private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
+
         /// <summary>
         /// Applies form options.
         /// </summary>
@@ -1773,6 +1779,13 @@ namespace Zallavio.RapidSpell.Wpf
             // Applied only after WindowStartupLocation has been assigned. Otherwise CheckerLoaded
             // positions the dialog.
             if (startPositionSet) form.WindowStartupLocation = WindowStartupLocation;
+            // Without a control box the caption keeps its title but loses the system menu and its
+            // buttons. The style is changed once the window has its handle.
+            if (!ControlBox) form.SourceInitialized += (s, e) =>
+            {
+                IntPtr hwnd = new System.Windows.Interop.WindowInteropHelper(form).Handle;
+                SetWindowLong(hwnd, GWL_STYLE, GetWindowLong(hwnd, GWL_STYLE) & ~WS_SYSMENU);
+            };
 
         }
 
@@ -2421,6 +2434,9 @@ namespace Zallavio.RapidSpell.Wpf
             ArrayList a = new ArrayList();
             if (textComponents != null)
                 a.AddRange(textComponents);
+            // The removed entry's Disposed handler goes with it, so it no longer holds this dialog.
+            int i = a.IndexOf(textComponent);
+            if (i >= 0 && a[i] != null) ((ISpellCheckableTextComponent)a[i]).Disposed -= new EventHandler(textComponent_Disposed);
             a.Remove(textComponent);
             textComponents = (ISpellCheckableTextComponent[])a.ToArray(typeof(ISpellCheckableTextComponent));
         }

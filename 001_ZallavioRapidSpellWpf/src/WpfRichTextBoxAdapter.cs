@@ -554,9 +554,8 @@ namespace Zallavio.RapidSpell.Wpf
         {
             get
             {
-                // The width in double is truncated to int. An unset Width is NaN, and casting it
-                // to int gives an unspecified value.
-                return (int)txc.Width;
+                // The rendered width in double is truncated to int. It is set even when Width is not.
+                return (int)txc.ActualWidth;
             }
             set
             {
@@ -571,7 +570,7 @@ namespace Zallavio.RapidSpell.Wpf
 		{
 			get
 			{
-                return (int)txc.Height;
+                return (int)txc.ActualHeight;
 			}
 			set
 			{

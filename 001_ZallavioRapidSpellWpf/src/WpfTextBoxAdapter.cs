@@ -228,6 +228,9 @@ namespace Zallavio.RapidSpell.Wpf
             // events from two controls. On the first call txc is still null and nothing is
             // removed.
             RemoveHandlers();
+            // The selection adorner and its layer belong to the old box and are made again for the new one.
+            if (myAdorner != null) { myAdorner.Unregister(); if (myAdornerLayer != null) myAdornerLayer.Remove(myAdorner); }
+            myAdorner = null; myAdornerLayer = null;
 
             theWrappedTextBox = txc;
 
@@ -494,16 +497,15 @@ namespace Zallavio.RapidSpell.Wpf
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public int Width
         {
-            // Width and Height read the layout-requested size. If none was set, it is NaN, and the
-            // cast to int does not give a meaningful pixel size.
-            get { return (int)txc.Width; }
+            // Width and Height read the rendered size, which is set even when no size was requested.
+            get { return (int)txc.ActualWidth; }
             set { txc.Width = value; }
         }
 
         [Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public int Height
         {
-            get { return (int)txc.Height; }
+            get { return (int)txc.ActualHeight; }
             set { txc.Height = value; }
         }
 
