@@ -47,17 +47,17 @@ namespace Zallavio.RapidSpell.Wpf
             throw new NotImplementedException();
         }
 
-        WordAddedEventHandler ch;
+        WordAddedEventHandler wordAddedHandlers;
         /// <summary>
         /// Lock-free subscription: Delegate.Combine and Delegate.Remove build new delegates, and
-        /// the swap is retried until no other thread has changed ch between the read and the
-        /// exchange.
+        /// the swap is retried until no other thread has changed wordAddedHandlers between the read
+        /// and the exchange.
         /// </summary>
         public event WordAddedEventHandler WordAdded
         {
             add
             {
-                WordAddedEventHandler current = this.ch;
+                WordAddedEventHandler current = this.wordAddedHandlers;
                 WordAddedEventHandler wordAdded;
                 do
                 {
@@ -66,19 +66,19 @@ namespace Zallavio.RapidSpell.Wpf
                     // CompareExchange returns the value it found, and a mismatch with wordAdded
                     // means a concurrent change, so the loop repeats.
                     current = System.Threading.Interlocked.CompareExchange
-                        <WordAddedEventHandler>(ref this.ch, newValue, wordAdded);
+                        <WordAddedEventHandler>(ref this.wordAddedHandlers, newValue, wordAdded);
                 }
                 while ((object)current != (object)wordAdded);
             }
             remove
             {
-                WordAddedEventHandler current = this.ch;
+                WordAddedEventHandler current = this.wordAddedHandlers;
                 WordAddedEventHandler wordAdded;
                 do
                 {
                     wordAdded = current;
                     WordAddedEventHandler newValue = (WordAddedEventHandler)Delegate.Remove(wordAdded, value);
-                    current = System.Threading.Interlocked.CompareExchange<WordAddedEventHandler>(ref this.ch, newValue, wordAdded);
+                    current = System.Threading.Interlocked.CompareExchange<WordAddedEventHandler>(ref this.wordAddedHandlers, newValue, wordAdded);
                 }
                 while ((object)current != (object)wordAdded);
             }
@@ -135,8 +135,8 @@ namespace Zallavio.RapidSpell.Wpf
         /// </summary>
         public virtual bool AddWord(string word) 
         {
-            if (ch != null)
-                ch(this, new WordAddedEventArgs(new BadWord(word, -1, -1), GetUndoableStatePoint(), null)); //raise the event so the client hears others talking!
+            if (wordAddedHandlers != null)
+                wordAddedHandlers(this, new WordAddedEventArgs(new BadWord(word, -1, -1), GetUndoableStatePoint(), null)); //raise the event so the client hears others talking!
             return false;
         }
 

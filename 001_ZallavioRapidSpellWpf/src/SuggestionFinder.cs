@@ -16,7 +16,7 @@ namespace Zallavio.RapidSpell.Wpf
     /// </summary>
     class SuggestionFinder
     {
-        private Thread t;
+        private Thread finderThread;
         private ICheckerEngine spellChecker;
         private bool threadAborted = false;
         private bool isTX;
@@ -46,19 +46,19 @@ namespace Zallavio.RapidSpell.Wpf
             // word do not stay visible during the search.
             dialogView.SuggestionsListClear();
             threadAborted = false;
-            // Each call replaces t, so a thread from an earlier call sees that t is no longer its
-            // own thread and discards its result.
-            t = new Thread(new ThreadStart(Run));
-            t.Name = "RSGUI: Suggestion Finder";
-            t.Start();
+            // Each call replaces finderThread, so a thread from an earlier call sees that
+            // finderThread is no longer its own thread and discards its result.
+            finderThread = new Thread(new ThreadStart(Run));
+            finderThread.Name = "RSGUI: Suggestion Finder";
+            finderThread.Start();
         }
 
         public void Stop()
         {
             try
             {
-                if (t != null && t.IsAlive)
-                    t.Abort();
+                if (finderThread != null && finderThread.IsAlive)
+                    finderThread.Abort();
                 // This flag is set even when no thread was alive, so a Run that is still going
                 // after the abort request skips publishing.
                 this.threadAborted = true;
@@ -80,36 +80,36 @@ namespace Zallavio.RapidSpell.Wpf
 
                     // Each thread keeps its own list, so an older search finishing late cannot
                     // replace the list of the newer one.
-                    ArrayList s;
+                    ArrayList suggestions;
                     try
                     {
                         // Duplicate and capitalization errors skip the dictionary search and get a
                         // single fixed suggestion.
                         if (spellChecker != null && spellChecker.CurrentBadWord.Reason == BadWord.REASON_DUPLICATE)
                         {
-                            s = new ArrayList(1);
-                            s.Add(CultureText.Get(removeDuplicateWordText, guiLanguage));
+                            suggestions = new ArrayList(1);
+                            suggestions.Add(CultureText.Get(removeDuplicateWordText, guiLanguage));
                         }
                         else if (spellChecker != null && spellChecker.CurrentBadWord.Reason == BadWord.REASON_CAPITALIZATION)
                         {
-                            s = new ArrayList(1);
+                            suggestions = new ArrayList(1);
                             // The only suggestion is the word passed through MakeCap.
-                            s.Add(RapidSpellChecker.MakeCap(spellChecker.CurrentBadWord.Word));
+                            suggestions.Add(RapidSpellChecker.MakeCap(spellChecker.CurrentBadWord.Word));
                         }
                         else if (spellChecker != null)
-                            s = spellChecker.FindSuggestions();
+                            suggestions = spellChecker.FindSuggestions();
                         else
-                            s = new ArrayList();
+                            suggestions = new ArrayList();
 
                         //if new thread has been created, dont set the suggestions.  
                         //threadAborted checks prevent rare race condition
-                        if ((t != null) && (t == Thread.CurrentThread) && (!threadAborted))
+                        if ((finderThread != null) && (finderThread == Thread.CurrentThread) && (!threadAborted))
                         {
-                            dialogView.UIThreadInvoke(new UpdateListDelegate(updateList), new object[] { s });
+                            dialogView.UIThreadInvoke(new UpdateListDelegate(updateList), new object[] { suggestions });
 
                             // A count of zero selects the no-suggestions text. Otherwise the label
                             // text read from the dialog at construction is used.
-                            if (s.Count <= 0)
+                            if (suggestions.Count <= 0)
                                 dialogView.UIThreadInvoke(new UpdateTextDelegate(updateStatusText), new object[] { CultureText.Get(noSuggestionsText, guiLanguage) });
                             else
                                 dialogView.UIThreadInvoke(new UpdateTextDelegate(updateStatusText), new object[] { CultureText.Get(suggestionsText, guiLanguage) });
@@ -128,11 +128,11 @@ namespace Zallavio.RapidSpell.Wpf
 
         }
 
-        private delegate void UpdateListDelegate(ArrayList s);
+        private delegate void UpdateListDelegate(ArrayList suggestions);
 
-        private void updateList(ArrayList s)
+        private void updateList(ArrayList suggestions)
         {
-            dialogView.SuggestionsListItems = s;
+            dialogView.SuggestionsListItems = suggestions;
         }
 
         private delegate void UpdateTextDelegate(string text);

@@ -8,10 +8,10 @@ namespace Zallavio.RapidSpell.Wpf
     /// </summary>
     public class Underline
     {
-        private int s;
-        private int e;
-        private UnderlineStyle u;
-        private Color c;
+        private int start;
+        private int end;
+        private UnderlineStyle style;
+        private Color color;
         /// <summary>
         /// Hidden is false for a new underline until something sets it.
         /// </summary>
@@ -35,22 +35,22 @@ namespace Zallavio.RapidSpell.Wpf
             set { originalBadWord = value; }
         }
 
-        public Underline(int start, int end, UnderlineStyle u, Color c, BadWord originalBadWord, ErrorAdornerBase adorner)
+        public Underline(int start, int end, UnderlineStyle style, Color color, BadWord originalBadWord, ErrorAdornerBase adorner)
         {
             this.adorner = adorner;
-            this.s = start;
-            this.e = end;
-            this.u = u;
-            this.c = c;
+            this.start = start;
+            this.end = end;
+            this.style = style;
+            this.color = color;
             this.originalBadWord = originalBadWord;
         }
 
-        public int Start { get { return s; } set { s = value; } }
+        public int Start { get { return start; } set { start = value; } }
 
-        public int End { get { return e; } set { e = value; } }
+        public int End { get { return end; } set { end = value; } }
 
-        public UnderlineStyle Style { get { return u; } set { u = value; } }
+        public UnderlineStyle Style { get { return style; } set { style = value; } }
 
-        public Color Color { get { return c; } set { c = value; } }
+        public Color Color { get { return color; } set { color = value; } }
     }
 }

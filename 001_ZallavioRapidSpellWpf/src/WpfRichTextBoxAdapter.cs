@@ -274,14 +274,14 @@ namespace Zallavio.RapidSpell.Wpf
                 StringBuilder symbolText = new StringBuilder();
                 for (TextPointer nav = txc.Document.ContentStart; nav.CompareTo(txc.Document.ContentEnd) < 0; nav = nav.GetNextContextPosition(LogicalDirection.Forward))
                 {
-                    string nav1 = nav.GetTextInRun(LogicalDirection.Forward);
+                    string runText = nav.GetTextInRun(LogicalDirection.Forward);
                     // A line-breaking end replaces whatever text was read at that position, so it
                     // always counts as one plain character.
-                    if (isLineBreaker(nav.Parent, nav)) nav1 = "\n";
-                    if(nav1.Length==0){
-                        nav1 = symbol;
+                    if (isLineBreaker(nav.Parent, nav)) runText = "\n";
+                    if(runText.Length==0){
+                        runText = symbol;
                     }
-                    symbolText.Append(nav1);
+                    symbolText.Append(runText);
                 }
                 return symbolText.ToString();
             }

@@ -537,9 +537,7 @@ namespace Zallavio.RapidSpell.Wpf
         /// </summary>
         public int GetFirstVisibleCharIndex()
         {
-            int ret = 0;
-
-            return ret;
+            return 0;
         }
     }
 }

@@ -197,8 +197,7 @@ namespace Zallavio.RapidSpell.Wpf
                 changeEnd = currentText.Length;
             }
 
-            int[] ret = new int[2] { changeStart, changeEnd };
-            return ret;
+            return new int[2] { changeStart, changeEnd };
         }
 
         /// <summary>
