@@ -6,11 +6,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Documents;
-using SpellChecker;
 using Zallavio.RapidSpell.Wpf;
 using System.Threading;
 using System.Windows.Threading;
-using ElementRegistrationAction = SpellChecker.ElementRegistrationAction;
 
 namespace SpellChecker
 {

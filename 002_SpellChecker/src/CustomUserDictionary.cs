@@ -48,8 +48,8 @@ namespace SpellChecker
             isValid = false;
             // Values whose names parse as integers are read as dictionary entries; any other value
             // names are skipped.
-            RegistryKey vks = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Shared Tools\Proofing Tools\1.0\Custom Dictionaries");
-            if (vks == null)
+            RegistryKey customDictionariesKey = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Shared Tools\Proofing Tools\1.0\Custom Dictionaries");
+            if (customDictionariesKey == null)
             {
                 // Without the registry key, only Custom.dic in the default proofing folders is
                 // used.
@@ -62,7 +62,7 @@ namespace SpellChecker
             }
             else
             {
-                string[] mruItems = vks.GetValueNames();
+                string[] mruItems = customDictionariesKey.GetValueNames();
                 foreach (string mruItemKey in mruItems)
                 {
                     int id;
@@ -70,11 +70,11 @@ namespace SpellChecker
                     {
                         string path = String.Empty;
 
-                        object v = vks.GetValue(mruItemKey);
+                        object value = customDictionariesKey.GetValue(mruItemKey);
                             
-                        if (v is string)
+                        if (value is string)
                         {
-                            path = (string)v;
+                            path = (string)value;
                             // A value with no backslash is treated as a bare file name and
                             // resolved under the per-user proofing folders.
                             if (path.IndexOf("\\") < 0)
@@ -94,7 +94,7 @@ namespace SpellChecker
                         AddWordsFromFile(path);
                     }
                 }
-                vks.Close();
+                customDictionariesKey.Close();
             }
         }
         #endregion
@@ -244,7 +244,6 @@ namespace SpellChecker
                         {
                             wordList.Add(s);
                         }
-                        sr.Close();
                     }
                 }
                 catch (IOException)

@@ -9,7 +9,7 @@ namespace SpellChecker {
 		/// Presetting the routed event lets callers pass these args straight to RaiseEvent.
 		/// </summary>
 		public ElementRegistrationEventArgs() {
-			RoutedEvent = FormServiceController.ElementRegisterationEvent;
+			RoutedEvent = FormServiceController.ElementRegistrationEvent;
 		}
 
 		public ElementRegistrationAction Action { get; set; }

@@ -21,7 +21,7 @@ namespace SpellChecker {
 	public class FormServiceController {
 		// The registration event is used by individual UI elements that need to provide services
 		// at the form level to notify the form controller.
-		public static readonly RoutedEvent ElementRegisterationEvent =
+		public static readonly RoutedEvent ElementRegistrationEvent =
 			EventManager.RegisterRoutedEvent("ElementRegistration", RoutingStrategy.Bubble, typeof(EventHandler<ElementRegistrationEventArgs>), typeof(FormServiceController));
 
 		private readonly Window host;
@@ -45,7 +45,7 @@ namespace SpellChecker {
 			this.host.Loaded += OnHostLoaded;
 			this.host.Unloaded += OnHostUnloaded;
 
-			host.AddHandler(ElementRegisterationEvent, new EventHandler<ElementRegistrationEventArgs>(OnElementRegistrationHandler));
+			host.AddHandler(ElementRegistrationEvent, new EventHandler<ElementRegistrationEventArgs>(OnElementRegistrationHandler));
 		}
 
 		private void OnHostUnloaded(object sender, RoutedEventArgs e) {
@@ -53,7 +53,7 @@ namespace SpellChecker {
 				host.Unloaded -= OnHostUnloaded;
 				// A new delegate still removes the one added in the constructor, since delegates
 				// compare by target and method.
-				host.RemoveHandler(ElementRegisterationEvent, new EventHandler<ElementRegistrationEventArgs>(OnElementRegistrationHandler));
+				host.RemoveHandler(ElementRegistrationEvent, new EventHandler<ElementRegistrationEventArgs>(OnElementRegistrationHandler));
 
 				var formServiceHost = host as IFormServiceHost;
 

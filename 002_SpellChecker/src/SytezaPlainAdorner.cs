@@ -81,11 +81,11 @@ namespace SpellChecker
                     return;
                 }
 
-                // ____otherwise continue:
-                int textnum = tb.Text.Length;
+                // otherwise continue:
+                int textLength = tb.Text.Length;
                 // Ranges past the current text length are left undrawn, since the text may have
                 // shrunk since the error was found.
-                if (start < textnum && end <= textnum)
+                if (start < textLength && end <= textLength)
                 {
                     // get visible bounding rectangle
                     Rect line = tb.GetRectFromCharacterIndex(start);
